@@ -9,7 +9,6 @@ namespace com.ibm.team.foundation.core.explorer.preferences
 {
     using com.ibm.team.foundation.core.explorer;
     using com.ibm.team.foundation.core.explorer.client;
-    using com.ibm.team.foundation.core.explorer.ui;
     using System;
 
     /// <summary>

@@ -10,7 +10,6 @@
 namespace com.ibm.team.foundation.core.explorer.preferences
 {
     using com.ibm.team.foundation.core.client;
-    using com.ibm.team.foundation.core.explorer.ui;
     using System;
     using System.Collections.Generic;
 

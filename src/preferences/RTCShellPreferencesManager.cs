@@ -29,8 +29,7 @@ namespace com.ibm.team.foundation.core.explorer.preferences
 	public class RTCShellPreferencesManager : AbstractPersistenceManager
     {
 		/// <summary>
-		/// Default file name, used by the singleton constructor and by ExportPreferences as the
-		/// file copied out of the preferences folder.
+		/// Default file name, used by the singleton constructor.
 		/// </summary>
 		private string SHELL_PREFS = "rtc-shell.prefs";
 		/// <summary>
@@ -1169,7 +1168,7 @@ namespace com.ibm.team.foundation.core.explorer.preferences
 		}
 		
 		/// <summary>
-		/// Here inputFileName is the destination. The copy is taken from the SHELL_PREFS file on
+		/// Here inputFileName is the destination. The copy is taken from this manager's file on
 		/// disk, so model changes not yet stored are not exported.
 		/// </summary>
 		public void ExportPreferences(string inputFileName)
@@ -1184,7 +1183,7 @@ namespace com.ibm.team.foundation.core.explorer.preferences
 					File.Delete(inputFileName);
 				}
 				string exportFileName = ResilientPath.GetResilientPath(ResilientPath.CombineRepositoryPath(
-					shellUserPreferences.GetPreferencesFolder(), SHELL_PREFS));
+					shellUserPreferences.GetPreferencesFolder(), fileName));
 				File.Copy(exportFileName, inputFileName, true);
 			}
 			catch (Exception e)
