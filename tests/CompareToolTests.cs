@@ -51,6 +51,11 @@ namespace ShellClientCore.Tests
             ShellPreferences shell = new ShellPreferences();
             shell.FillWithDefaultValues();
             ExternalCompareToolPreferences compare = shell.ExternalCompareToolPreferences;
+            compare.FillWithDefaultValues();
+            foreach (IComparetoolPreferences tool in compare.CurrentComparePreferences)
+            {
+                Assert.Equal(tool.ThreeWayCompareArgs.Contains("${ancestorFilePath}"), tool.ThreeWayCompareArgs.Contains("${ancestorFileTitle}"));
+            }
 
             compare.CurrentToolName = new WinMergePreferences().Name;
             Assert.Same(compare.WMPreferences, compare.CurrentTool);

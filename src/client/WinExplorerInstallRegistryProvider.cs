@@ -117,14 +117,17 @@ namespace com.ibm.team.foundation.core.explorer.client
                 {
                     // normalize 3rd party by adding directory to it
 
-                    string installPath = rk.GetValue("InstallLocation").ToString();
-                    // The result is accepted only if the folder exists; otherwise control falls
-                    // through to the exception below.
-                    string tpFolder = Path.Combine(installPath, tpFolderName);
-
-                    if (Directory.Exists(tpFolder))
+                    if (rk.GetValue("InstallLocation") != null)
                     {
-                        return tpFolder;
+                        string installPath = rk.GetValue("InstallLocation").ToString();
+                        // The result is accepted only if the folder exists; otherwise control
+                        // falls through to the exception below.
+                        string tpFolder = Path.Combine(installPath, tpFolderName);
+
+                        if (Directory.Exists(tpFolder))
+                        {
+                            return tpFolder;
+                        }
                     }
                 }
             }

@@ -31,7 +31,7 @@ namespace com.ibm.team.foundation.core.explorer.preferences
         /// The merge output goes through /result and only the second pane is read-only. Paths
         /// follow in this order: file1, ancestor, file2, so the ancestor sits in the middle.
         /// </summary>
-        private const string DEFAULT_THREE_WAY_COMPARE_ARGS = "/result=\"${mergeFilePath}\" /ro2 /title1=\"${file1Title}\" /title2=\"${file2Title}\" /title3=\"${file2Title}\" \"${file1Path}\" \"${ancestorFilePath}\" \"${file2Path}\"";
+        private const string DEFAULT_THREE_WAY_COMPARE_ARGS = "/result=\"${mergeFilePath}\" /ro2 /title1=\"${file1Title}\" /title2=\"${ancestorFileTitle}\" /title3=\"${file2Title}\" \"${file1Path}\" \"${ancestorFilePath}\" \"${file2Path}\"";
 
         public string Name { get; set; }
 

@@ -1,8 +1,8 @@
 /*
  * Holds the user's external compare tool settings: the compare action, whether an external editor
  * is used, one preferences object per supported tool, and the chosen tool's name.
- * FillWithDefaultValues creates a fresh object for each tool and appends them all to
- * CurrentComparePreferences, the list every name lookup searches. Setting CurrentToolName looks
+ * FillWithDefaultValues creates a fresh object for each tool and puts them all in place of what
+ * CurrentComparePreferences held, the list every name lookup searches. Setting CurrentToolName looks
  * the name up there and stores the match, or null, in CurrentTool. GetList returns a copy of the
  * list with a selected tool swapped in by name. GetDisplayName maps a name through a separate
  * static list of fresh defaults.
@@ -126,8 +126,8 @@ namespace com.ibm.team.foundation.core.explorer.preferences
             CustomPreferences = new CustomToolPreferences();
             EmptyToolPreferences = new EmptyToolPreferences();
 
-            // The list is not cleared here. After a second call, name lookups still return the
-            // objects added by the first call, because GetDefaultTool stops at the first match.
+            // Cleared first, so a second call leaves only the fresh objects for name lookups.
+            CurrentComparePreferences.Clear();
             CurrentComparePreferences.Add(BCPreferences);
             CurrentComparePreferences.Add(P4MPreferences);
             CurrentComparePreferences.Add(DMPreferences);

@@ -1125,9 +1125,9 @@ namespace com.ibm.team.foundation.core.explorer.preferences
 		}
 		
 		/// <summary>
-		/// Steps: normalise the path, stage a copy inside the preferences folder, drop the current
-		/// entries, add every SHELLPREFERENCE entry from the staged copy, save, reload the model,
-		/// and notify listeners.
+		/// Steps: normalise the path, stage a copy inside the preferences folder, read it, drop the
+		/// current entries, add every SHELLPREFERENCE entry from the staged copy, save, reload the
+		/// model, and notify listeners.
 		/// </summary>
 		public void ImportPreferences(string inputFileName)
 		{
@@ -1143,11 +1143,11 @@ namespace com.ibm.team.foundation.core.explorer.preferences
 					File.Delete(importFileName);
 				}
 				File.Copy(inputFileName, importFileName);
+				UserPreferences importedUserPreferences = new UserPreferences(importFileName, SHELLPREFERENCE, true);
+				UserPreference[] up = importedUserPreferences.GetPreferences(SHELLPREFERENCE);
 				// Clearing before adding makes import a replacement, not a merge. Settings absent
 				// from the imported file are gone, and on reload they fall back to defaults.
 				shellUserPreferences.ClearPreferences();
-				UserPreferences importedUserPreferences = new UserPreferences(importFileName, SHELLPREFERENCE, true);
-				UserPreference[] up = importedUserPreferences.GetPreferences(SHELLPREFERENCE);
 				foreach (UserPreference upo in up)
 				{
 					shellUserPreferences.AddPreference(upo);
