@@ -33,7 +33,7 @@ namespace com.ibm.team.RTC.NET.diagnostic
         /// <summary>
         /// The trace switch object on which to control trace information.
         /// </summary>
-        private static readonly TraceSwitch swich;
+        private static readonly TraceSwitch traceSwitch;
 
         /// <summary>
         /// Property indicating the timestamp pattern used in the log messages.
@@ -51,13 +51,13 @@ namespace com.ibm.team.RTC.NET.diagnostic
             // switches section can set it by that name; with no entry it starts at Off.
             switchName = assemblyName.Name + "TraceLevel";
 
-            swich = new TraceSwitch(switchName, "The Switch for assemly" + assemblyName.FullName);
+            traceSwitch = new TraceSwitch(switchName, "The Switch for assemly" + assemblyName.FullName);
 
 
 
             // Copied once here, so later changes to the logger's pattern are not seen through this
             // property.
-            Timestamp = com.ibm.team.foundation.core.tracing.Logger.DefaultInstance.Timestamp;
+            Timestamp = Logger.DefaultInstance.Timestamp;
         }
 
         /// <summary>
@@ -68,11 +68,11 @@ namespace com.ibm.team.RTC.NET.diagnostic
         {
             get
             {
-                return swich.Level;
+                return traceSwitch.Level;
             }
             set
             {
-                swich.Level = value;
+                traceSwitch.Level = value;
             }
 
         }
@@ -109,7 +109,7 @@ namespace com.ibm.team.RTC.NET.diagnostic
             //       which we could not do with a breakpoint of the "WriteLine" because
             //       the if was in the conditional compilation context, not in the 
             //       debug configuration of this class.
-            Trace.WriteLineIf(swich.Level >= level || Logger.DefaultInstance.LastKnownTraceSwitch.Level >= level || level == TraceLevel.Error, s, componentAssembly);
+            Trace.WriteLineIf(traceSwitch.Level >= level || Logger.DefaultInstance.LastKnownTraceSwitch.Level >= level || level == TraceLevel.Error, s, componentAssembly);
         }
 
         /// <summary>
@@ -128,7 +128,7 @@ namespace com.ibm.team.RTC.NET.diagnostic
             //       which we could not do with a breakpoint of the "WriteLine" because
             //       the if was in the conditional compilation context, not in the 
             //       debug configuration of this class.
-            Trace.WriteLineIf(swich.Level >= level || Logger.DefaultInstance.LastKnownTraceSwitch.Level >= level || level == TraceLevel.Error, o, componentAssembly);
+            Trace.WriteLineIf(traceSwitch.Level >= level || Logger.DefaultInstance.LastKnownTraceSwitch.Level >= level || level == TraceLevel.Error, o, componentAssembly);
         }
     }
 }
