@@ -10,7 +10,7 @@ namespace com.ibm.team.foundation.core.explorer.events
     using com.ibm.team.foundation.core.explorer.preferences;
 
     /// <summary>
-    /// Class CoreEventsMediator
+    /// Class CoreWinExplorerEventsMediator
     /// Serves as an event mediator between core UI update events and updates 
     /// registered to handle them.
     /// </summary>
@@ -39,7 +39,7 @@ namespace com.ibm.team.foundation.core.explorer.events
         /// <summary>
         /// Accessor for the only available instance of this class.
         /// </summary>
-        /// <returns>CoreEventsMediator</returns>
+        /// <returns>CoreWinExplorerEventsMediator</returns>
         public static CoreWinExplorerEventsMediator DefaultInstance
         {
             get
